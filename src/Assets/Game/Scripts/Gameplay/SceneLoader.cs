@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+
+
+public class SceneLoader : MonoBehaviour
+{
+    public string SceneName;
+    private BaseNode Attache;
+    public float LoadDelay = 3f;
+    public bool AutoLoad = true;
+
+    void Start()
+    {
+        Attache = GetComponent<BaseNode>();
+
+    }
+    void Update()
+    {
+        if (!Attache.isTriggered)
+            return;
+        StartCoroutine(Load());
+    }
+    IEnumerator Load()
+    {
+        yield return new WaitForSeconds(LoadDelay);
+
+        if (AutoLoad)
+            SceneManager.LoadSceneAsync(SceneName);
+    }
+
+
+}

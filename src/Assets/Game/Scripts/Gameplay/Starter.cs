@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Starter : BaseNode
+{
+
+	void Start () {
+        Do();
+        GotoNextNode();
+
+
+    }
+    
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class WriteToPrefsOnDo : MonoBehaviour {
+    public string prefName;
+    private bool hasWrittern;
+    BaseNode b;
+	// Use this for initialization
+	void Start () {
+        b = GetComponent<SyncAudioNode>();
+	
+	}
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (hasWrittern)
+            return;
+
+        if (b.isTriggered)
+        {
+            PlayerPrefs.SetInt(prefName,1);
+            PlayerPrefs.Save();
+            hasWrittern = true;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Answer {
+	public string text = string.Empty;
+	public int score;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CreditsManager : MonoBehaviour {
+	public GameObject MainPanel;
+	private void GoBack() {
+
+	}
+}
