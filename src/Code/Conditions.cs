@@ -1,6 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum CONDITION_OF_ACTION {NODE1_TRIGGERED, NODE1_NOT_TRIGGERED, AND, OR, XOR, NOTHING}
+
+public enum STATEMENT_CONDITION {AND, OR}
+
 [System.Serializable]
 public class Condition {
 	public BaseNode node1;

@@ -252,6 +252,8 @@ public class JsonSender : MonoBehaviour {
 	}
 	
 	public IEnumerator DownloadAssets() {
+		if(token.Equals(string.Empty))
+			token = PlayerPrefs.GetString("token");
 		Dictionary<string, string> headers = new Dictionary<string, string> ();
 		headers.Add ("Authorization", "token "+token);
 		

@@ -42,6 +42,7 @@ public class MenuManager : MonoBehaviour {
             return;
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            Application.Quit();
         }
 	
 	}

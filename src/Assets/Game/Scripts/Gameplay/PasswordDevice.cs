@@ -22,7 +22,10 @@ public class PasswordDevice : MonoBehaviour
         if (!IsCombPass)
         {
             if (int.Parse(number)==int.Parse(CorrectPass))
+            {
                 GoToNode();
+                gameObject.SetActive(false);
+            }
         }
         else
         {
