@@ -67,8 +67,6 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (var go in objects.ToList())
-                Wake(go);
             foreach (var b in Behaviours())
                 if (!b.started && !b.dead)
                 {
@@ -134,7 +132,7 @@ namespace UnityEngine
             building = true;
             try { Scenes[scene](); }
             finally { building = false; }
-            foreach (var go in objects.ToList())
+            foreach (var go in objects.Where(o => o.transform.parent == null).ToList())
                 Wake(go);
         }
 
