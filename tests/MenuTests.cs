@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,7 +8,8 @@ public class MenuTests : Play
     [Fact]
     public void ScenesGoFromTheVideoThroughTheSplashToTheMenuAndByButtons()
     {
-        Load("Intro");
+        string movie = Path.Combine(Application.streamingAssetsPath, "splashvideo.mp4");
+        Assert.Contains("Playing movie " + movie, Printed(() => Load("Intro")));
         Game.Wait(0.2f);
         Assert.Equal("Splash", Scene);
         Game.Wait(6.6f);

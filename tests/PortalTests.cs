@@ -34,13 +34,16 @@ public class PortalTests : Play, IDisposable
     }
 
     [Fact]
-    public void EmailSignInRefusesAnEmptyFieldAndABadAddress()
+    public void EmailSignInRefusesAnEmptyFieldABadAddressAndAnUnreachablePortal()
     {
         Load("Login");
         Do("press LoginButton");
         Assert.Equal("لطفا تمام مقادیر را پر کنید", Text("ErrorText"));
         Do("type EmailField reader", "type PasswordField secret", "press LoginButton");
         Assert.Equal("ایمیل درست نیست", Text("ErrorText"));
+        portal.Close();
+        Do("type EmailField reader@farar.ir", "press LoginButton");
+        Assert.Equal("خطا در ارتباط با سرور", Text("MessBox"));
     }
 
     [Fact]
@@ -76,6 +79,7 @@ public class PortalTests : Play, IDisposable
         Assert.Equal("ایمیل و کد ورود صحیح نیست", Text("MessBox"));
         Do("type CodeField " + Regex.Match(sms, @"SMS to 09123456789: (\d+)").Groups[1].Value, "press ConfirmButton");
         Assert.Equal("کد ورود صحیح می باشد", Text("MessBox"));
+        Assert.NotEqual("", PlayerPrefs.GetString("token"));
     }
 
     [Fact]
@@ -86,6 +90,7 @@ public class PortalTests : Play, IDisposable
         Load("MainMenu_Light");
         Assert.Contains("download finished.401", Printed(() => Do("press StartButton", "press ContinueButton", "wait 0.2")));
         Assert.Equal("ep1 chap2", Scene);
+        Assert.False(File.Exists(Application.dataPath + "thisBundle.bundle"));
         SignUp("player@farar.ir");
         Do("press LoginButton");
         Load("MainMenu_Light");

@@ -61,12 +61,15 @@ public class RulesTests : Play
         keypad.SetActive(true);
         device.IsCombPass = true;
         device.CombinationPassword = "1234";
-        foreach (string key in new[] { "10", "5", "1", "2" })
+        foreach (string key in new[] { "10", "5", "1", "2", "3" })
             device.TakeInput(key);
         Game.Wait(0.1f);
         Assert.Equal(" ", device.mesh.text);
         foreach (string key in new[] { "3", "1", "2" })
             device.TakeInput(key);
+        Game.Wait(0.1f);
+        Assert.False(door.isTriggered);
+        device.TakeInput("4");
         Game.Wait(0.1f);
         Assert.True(door.isTriggered);
     }

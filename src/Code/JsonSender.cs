@@ -104,6 +104,7 @@ public class JsonSender : MonoBehaviour {
 		MessBox.text = "در حال ارتباط"; 
 		
 		yield return req;
+		if(Failed(req)) yield break;
 		print(req.text);
 		Mob1Response = JsonUtility.FromJson<MobileStep1Response>(req.text);
 		if(Mob1Response != null) {
@@ -142,6 +143,7 @@ public class JsonSender : MonoBehaviour {
 		MessBox.text = "در حال ارتباط"; 
 		
 		yield return req;
+		if(Failed(req)) yield break;
 		Mob2Response = JsonUtility.FromJson<MobileStep2Response>(req.text);
 		if(Mob2Response.message.Equals(string.Empty) && token.Equals(string.Empty)) {
 			MessBox.text = ".در حال برقراری ارتباط با پورتال استارتاپ نرو هستیم";
@@ -164,6 +166,8 @@ public class JsonSender : MonoBehaviour {
 		print(Mob2Response.message);
 		if(Mob2Response.error == 0) {
 			MessBox.text = "کد ورود صحیح می باشد";
+			PlayerPrefs.SetString("token", Mob2Response.token);
+			PlayerPrefs.Save();
 		}
 	}
 	
@@ -181,6 +185,7 @@ public class JsonSender : MonoBehaviour {
 		MessBox.text = "در حال ارتباط"; 
 		
 		yield return req;
+		if(Failed(req)) yield break;
 		print(req);
 		RegResponse = JsonUtility.FromJson<RegisterResponse>(req.text);
 		if(RegResponse.message.Equals(string.Empty) && token.Equals(string.Empty)) {
@@ -218,6 +223,7 @@ public class JsonSender : MonoBehaviour {
 		MessBox.text = "در حال ارتباط"; 
 		
 		yield return req;
+		if(Failed(req)) yield break;
 		
 		token = JsonUtility.FromJson<LoginResponse>(req.text).token;
 		if(token.Equals(string.Empty)) {
@@ -271,6 +277,15 @@ public class JsonSender : MonoBehaviour {
 		print ("download finished."+www.error);
 		byte[] b = www.bytes;
 
+		if(!Failed(www))
 		File.WriteAllBytes (Application.dataPath+"thisBundle.bundle", b);
+	}
+	
+	bool Failed(WWW req) {
+		if(string.IsNullOrEmpty(req.error))
+			return false;
+		if(MessBox)
+		MessBox.text = "خطا در ارتباط با سرور";
+		return true;
 	}
 }

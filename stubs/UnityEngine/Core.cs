@@ -102,6 +102,7 @@ namespace UnityEngine
     public static class Application
     {
         public static string dataPath => Path.Combine(Engine.Folder, "Data");
+        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static void OpenURL(string url) => Debug.Log("Open URL: " + url);
         public static void Quit() => Engine.Quit();
     }
@@ -129,11 +130,11 @@ namespace UnityEngine
 
     public enum FullScreenMovieControlMode { CancelOnInput }
 
-    /// <summary>The device's video player: the movie is only named.</summary>
+    /// <summary>The device's video player: the movie, found in the streaming assets, is only named.</summary>
     public static class Handheld
     {
         public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) =>
-            Debug.Log("Playing movie " + path);
+            Debug.Log("Playing movie " + Path.Combine(Application.streamingAssetsPath, path));
     }
 
     /// <summary>The player's prefs, kept in a file in the engine's folder across runs.</summary>

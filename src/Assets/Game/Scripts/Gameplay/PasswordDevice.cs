@@ -34,7 +34,7 @@ public class PasswordDevice : MonoBehaviour
                 GoToNode();
                 gameObject.SetActive(false);
             }
-            if (CombinationPassword.Length == number.Length)
+            if (CombinationPassword.Length == number.Length - 1)
                 CheckCombPass();
 
 
@@ -125,7 +125,7 @@ public class PasswordDevice : MonoBehaviour
     public void Check()
     {
         print("checking");
-        if (number.Length < CombinationPassword.Length-1)
+        if (number.Length - 1 < CombinationPassword.Length)
         {
             clear();
             return;

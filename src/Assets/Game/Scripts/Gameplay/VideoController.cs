@@ -6,7 +6,7 @@ public class VideoController : MonoBehaviour
 
 {
 
-    public string videoFile = "Assets/StreamingAssets/splashvideo.mp4";
+    public string videoFile = "splashvideo.mp4";
 
     void Start()
 
