@@ -40,12 +40,12 @@ public class MobileStep2Response {
 
 
 public class JsonSender : MonoBehaviour {
-	string CreateURL = "https://api.gameportal.example/create_email_user/11/";
-	string LoginURL = "https://api.gameportal.example/login_email/11/";
+	string CreateURL = BaseURL + "create_email_user/11/";
+	string LoginURL = BaseURL + "login_email/11/";
 	const string BaseURL = "https://api.gameportal.example/";
-	const string LoginCell1URL = "https://api.gameportal.example/mobile_login_step1/11";
-	const string LoginCell2URL = "https://api.gameportal.example/mobile_login_step2/11";
-	const string DLURL = "https://api.gameportal.example/download_apk/";
+	const string LoginCell1URL = BaseURL + "mobile_login_step1/11";
+	const string LoginCell2URL = BaseURL + "mobile_login_step2/11";
+	const string DLURL = BaseURL + "download_apk/";
 	const string DLParams = "?file_type=generic_file";
 	public string email;
 	public string password;
@@ -69,8 +69,8 @@ public class JsonSender : MonoBehaviour {
 	void Start() {
 		DeviceID = SystemInfo.deviceUniqueIdentifier;
 		print ("DeviceID:"+DeviceID);
-		CreateURL = "https://api.gameportal.example/create_email_user/11/"+DeviceID;
-		LoginURL = "https://api.gameportal.example/login_email/11/"+DeviceID;
+		CreateURL = BaseURL + "create_email_user/11/"+DeviceID;
+		LoginURL = BaseURL + "login_email/11/"+DeviceID;
 	}
 	
 	public void RegisterUser() {
