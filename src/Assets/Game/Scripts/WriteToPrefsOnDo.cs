@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WriteToPrefsOnDo : MonoBehaviour {
     public string prefName;
-    private bool hasWrittern;
+    private bool hasWritten;
     BaseNode b;
 	// Use this for initialization
 	void Start () {
@@ -13,14 +13,14 @@ public class WriteToPrefsOnDo : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        if (hasWrittern)
+        if (hasWritten)
             return;
 
         if (b.isTriggered)
         {
             PlayerPrefs.SetInt(prefName,1);
             PlayerPrefs.Save();
-            hasWrittern = true;
+            hasWritten = true;
         }
     }
 }

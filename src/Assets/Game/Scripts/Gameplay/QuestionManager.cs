@@ -20,7 +20,7 @@ public class QuestionManager : MonoBehaviour
         {
             if (i < qn.answers.Count)
             {
-                answerTexts[i].SetText(CoorectText(qn.answers[i].text));
+                answerTexts[i].SetText(CorrectText(qn.answers[i].text));
                 answerTexts[i].gameObject.transform.parent.gameObject.SetActive(true);
             }
             else
@@ -31,7 +31,7 @@ public class QuestionManager : MonoBehaviour
         answerDesk.GetComponent<Animation>().Play("ShowQuestionDesk");
         
     }
-    public string CoorectText(string txt)
+    public string CorrectText(string txt)
     {
         string correctString=txt;
         for (int i = 0; i < wrongLetters.Count; i++)

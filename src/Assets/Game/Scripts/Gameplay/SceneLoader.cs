@@ -6,18 +6,18 @@ using UnityEngine.SceneManagement;
 public class SceneLoader : MonoBehaviour
 {
     public string SceneName;
-    private BaseNode Attache;
+    private BaseNode AttachedNode;
     public float LoadDelay = 3f;
     public bool AutoLoad = true;
 
     void Start()
     {
-        Attache = GetComponent<BaseNode>();
+        AttachedNode = GetComponent<BaseNode>();
 
     }
     void Update()
     {
-        if (!Attache.isTriggered)
+        if (!AttachedNode.isTriggered)
             return;
         StartCoroutine(Load());
     }

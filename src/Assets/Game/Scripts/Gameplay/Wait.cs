@@ -7,11 +7,11 @@ public class Wait : BaseNode {
     public override void Do()
     {
         base.Do();
-        StartCoroutine(Do2());
+        StartCoroutine(WaitThenGoToNextNode());
     
     }
 
-    IEnumerator Do2()
+    IEnumerator WaitThenGoToNextNode()
     {
         yield return new WaitForSeconds(time);
         GotoNextNode();
