@@ -114,7 +114,7 @@ public class SyncAudioNode : BaseNode
         }
     }
 
-    protected virtual void DrawIcon0()
+    protected override void DrawIcon()
     {
         if (running)
             Gizmos.DrawIcon(transform.position, "audioSync_running", false);
